@@ -39,13 +39,12 @@ int oakExport(int nHandle)
     cairo_t *cr = cairo_create(surface);
     for (guint i = 0; i < gxps_document_get_n_pages(doc); i++) {
         GXPSPage *page = gxps_document_get_page(doc, i, &error);
-        gdouble width, height;
+        gdouble width, height, scale = 72.0 / 96; /* XPS units are 1/96 inch, PDF points 1/72 inch. */
         if (!page) break;
         gxps_page_get_size(page, &width, &height);
-        /* XPS units are 1/96 inch, PDF points 1/72 inch. */
-        cairo_pdf_surface_set_size(surface, width * 72 / 96, height * 72 / 96);
+        cairo_pdf_surface_set_size(surface, width * scale, height * scale);
         cairo_save(cr);
-        cairo_scale(cr, 72.0 / 96, 72.0 / 96);
+        cairo_scale(cr, scale, scale);
         gxps_page_render(page, cr, &error);
         g_clear_error(&error);
         cairo_restore(cr);
