@@ -52,7 +52,7 @@ namespace BoardXpsConverter
 				// Copy the "Original.xps" file to test.xps so that the original file is not damaged.
                 try
                 {
-                    File.Copy("Original.xps", "test.xps");
+                    File.Copy("Original.xps", "test.xps", true);
                 }
                 catch
                 {
@@ -77,18 +77,19 @@ namespace BoardXpsConverter
 				long nRes = oakExport(nHandle);
 				oakEnd(nHandle);
 
-				// Delete the input file and give the output its final name.
+				// Once the export has written its file, delete the input file and give the output its final name.
 
 				try
 				{
-					File.Delete(strInPut);
+					if (File.Exists(strOutPut + ".exp"))
+						File.Delete(strInPut);
 				}
 				catch
 				{
 				}
 				try
 				{
-					File.Move(strOutPut + ".exp", strOutPut);
+					File.Move(strOutPut + ".exp", strOutPut, true);
 				}
 				catch
 				{

@@ -5,18 +5,19 @@ check() { if "$@"; then pass=$((pass+1)); else fail=$((fail+1)); echo "FAIL: $*"
 pages() { pdfinfo "$1" 2>/dev/null | awk '/^Pages:/{print $2}'; }
 cd "$(mktemp -d)"
 
-cp "$sample" in.xps
+cp "$sample" in.xps; echo old > out.pdf
 "$out/BoardXpsConverter" in.xps out.pdf
 check [ "$(pages out.pdf)" = 2 ]
 check [ ! -e in.xps -a ! -e out.pdf.exp ]
 
-mkdir noargs && cp "$sample" noargs/Original.xps
+mkdir noargs && cp "$sample" noargs/Original.xps && echo junk > noargs/test.xps
 (cd noargs && "$out/BoardXpsConverter")
 check [ "$(pages noargs/test.pdf)" = 2 ]
 check [ -e noargs/Original.xps -a ! -e noargs/test.xps ]
 
-"$out/BoardXpsConverter" missing.xps missing.pdf
-check [ $? = 0 -a ! -e missing.pdf -a ! -e missing.pdf.exp ]
+echo junk > bad.xps
+"$out/BoardXpsConverter" bad.xps bad.pdf
+check [ $? = 0 -a -e bad.xps -a ! -e bad.pdf -a ! -e bad.pdf.exp ]
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
