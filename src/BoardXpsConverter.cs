@@ -18,8 +18,8 @@ namespace BoardXpsConverter
 
         private const string OAK_PDFInfo_TITLE = "title";		// Notice : insert two lower case
         private const string OAK_PDFInfo_SUBJECT = "subject";	// Notice : insert two lower case
-        private const string OAK_PDFINfo_AUTHOR = "author";	// Notice : insert two lower case
-        private const string OAK_PDFINfo_KEYWORDS = "keywords";	// Notice : insert two lower case
+        private const string OAK_PDFInfo_AUTHOR = "author";	// Notice : insert two lower case
+        private const string OAK_PDFInfo_KEYWORDS = "keywords";	// Notice : insert two lower case
         private const string OAK_PDFInfo_APPLICATION = "creator";	// Notice : insert two lower case
 
         [DllImport("xpstopdf", CallingConvention = CallingConvention.StdCall)]
