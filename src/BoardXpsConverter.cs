@@ -74,7 +74,7 @@ namespace BoardXpsConverter
 				oakSetOption(nHandle, OAK_Set_Output, OAK_FILE_PDF, 0, strOutPut + ".exp", null);
 				oakSetOption(nHandle, OAK_Set_DPI, xdpi, ydpi, null, null);
 				oakSetOption(nHandle, OAK_Set_Input, 0, 0, strInPut, null);
-				long nRes = oakExport(nHandle);
+				oakExport(nHandle);
 				oakEnd(nHandle);
 
 				// Once the export has written its file, delete the input file and give the output its final name.
