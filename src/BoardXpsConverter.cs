@@ -8,7 +8,7 @@ namespace BoardXpsConverter
         private const int OAK_Set_Output = 2101; // Set Output File Format.
         private const int OAK_Set_Input = 2102; // Set Input File Both XPS and PRN are available.
         private const int OAK_Set_DPI = 2103; // Set DPI.
-        private const int OAK_Set_ColorDepth = 2104; // Set Color chanel count Only available if output is TIFF or BPM.
+        private const int OAK_Set_ColorDepth = 2104; // Set Color channel count Only available if output is TIFF or BMP.
         private const int OAK_Set_PDFInfo = 2105; // Add PDF Information Only available if output is PDF.
         private const int OAK_Set_PDFEncrypt = 2106; // Set PDF Security Only available if output is PDF.
         private const int OAK_Set_Compression = 2108;	// Set PDF Image Compression Flate or JPEG Only available if output is PDF.
